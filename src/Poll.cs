@@ -22,6 +22,7 @@ namespace Poll
         {
             fwVerLab.Text      = "";
             readerNameLab.Text = "";
+            snLab.Text         = "";
             ClearCardLab();
         }
 
@@ -59,6 +60,7 @@ namespace Poll
             {
                 fwVerLab.Text      = "";
                 readerNameLab.Text = "";
+                snLab.Text         = "";
                 ClearCardLab();
                 ReaderInforGet = false;
                 CardInforGet   = false;
