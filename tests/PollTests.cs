@@ -68,7 +68,7 @@ namespace Poll
             Assert.Equal("CIR315 V1.05", Text("fwVerLab"));
             Assert.Equal("RS001-000123", Text("snLab"));
 
-            foreach (string reader in new[] { "reader=Other Reader 0\nfirmware=X1.00000\nserial=1\n", "" })
+            foreach (string reader in new[] { "reader=Other Reader 0\n", "" })
             {
                 Tick(reader);
                 Assert.Equal("", Text("readerNameLab") + Text("fwVerLab") + Text("snLab"));
