@@ -61,15 +61,14 @@ static struct
     struct field { int set; DWORD n; unsigned char b[256]; } f[FIELDS];
 } cfg;
 
-/* A handle is an index + 1 into its table; the entry is 0 once the handle is gone. For a card
- * handle the entry is the share mode it was connected with. */
+/* A handle is an index + 1 into its table; the entry is 1 while the handle lives, 0 once gone. */
 static unsigned char *contexts, *cards;
 static size_t ncontexts, ncards;
 
-static uintptr_t issue(unsigned char **table, size_t *count, unsigned char value)
+static uintptr_t issue(unsigned char **table, size_t *count)
 {
     *table = realloc(*table, *count + 1);
-    (*table)[(*count)++] = value;
+    (*table)[(*count)++] = 1;
     return *count;
 }
 
@@ -192,7 +191,7 @@ static LONG deliver(const unsigned char *reply, DWORD len, unsigned char *out, D
 LONG SCardEstablishContext(DWORD scope, const void *reserved1, const void *reserved2, uintptr_t *context)
 {
     load();
-    *context = issue(&contexts, &ncontexts, 1);
+    *context = issue(&contexts, &ncontexts);
     return SCARD_S_SUCCESS;
 }
 
@@ -238,7 +237,7 @@ LONG SCardConnectA(uintptr_t context, const char *reader, DWORD share, DWORD pro
     if (share != SCARD_SHARE_DIRECT && !cfg.f[ATR].set)
         return SCARD_W_REMOVED_CARD;
     *active = share == SCARD_SHARE_DIRECT ? 0 : (protocols & SCARD_PROTOCOL_T1) ? SCARD_PROTOCOL_T1 : SCARD_PROTOCOL_T0;
-    *card = issue(&cards, &ncards, (unsigned char)share);
+    *card = issue(&cards, &ncards);
     return SCARD_S_SUCCESS;
 }
 
