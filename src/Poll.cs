@@ -313,6 +313,8 @@ namespace Poll
             string idm   = "";
             string pmm   = "";
             bool procAtr = false;
+            // The poll's own context, released at its end; the tick releases the one in the field.
+            nint hContext = 0;
 
             /* for Proximity Coupling Device */
             try

@@ -67,6 +67,7 @@ namespace Poll
             Assert.Equal("Circle CIR315 CL 0", Text("readerNameLab"));
             Assert.Equal("CIR315 V1.05", Text("fwVerLab"));
             Assert.Equal("RS001-000123", Text("snLab"));
+            Assert.Equal(0, Field<int>("retcode"));
 
             foreach (string reader in new[] { "reader=Other Reader 0\n", "" })
             {
