@@ -162,9 +162,9 @@ namespace Poll
             oAtr = atrValueLab.Text;
             oType = cardTypeValueLab.Text;
 
-            // A blank type label also counts as a change, so the first card after a clear always
-            // takes the full redraw path.
-            if (oType != type)
+            // A blank ATR label (the card area was cleared) also counts as a change, so the first
+            // card after a clear always takes the full redraw path, even one whose type is blank.
+            if (oType != type || oAtr == "")
             {
                 ClearCardLab();
                 atrValueLab.Text = atr;
@@ -264,7 +264,7 @@ namespace Poll
                             felicaIdmValueLab.Text = p1;
                         }
 
-                        if (oP2 != p1)
+                        if (oP2 != p2)
                         {
                             felicaPmmValueLab.Text = p2;
                         }
@@ -618,9 +618,10 @@ namespace Poll
                             arrRet[i] = Convert.ToByte(ret.Substring(i * 2, 2), 16);
                         }
 
-                        // Index 0 is not checked. The reply counts as valid only when bytes 1 and
-                        // 2 are 0x61 and 0x01, and byte 3 then selects the tag type.
-                        if (arrRet[1] != 0x61 || arrRet[2] != 0x01) //bad resp
+                        // Index 0 is not checked. The reply counts as valid only when it has at
+                        // least 4 bytes and bytes 1 and 2 are 0x61 and 0x01; byte 3 then selects
+                        // the tag type.
+                        if (arrRet.Length < 4 || arrRet[1] != 0x61 || arrRet[2] != 0x01) //bad resp
                         {
                             break;
                         }
