@@ -309,8 +309,6 @@ namespace Poll
             string abUid = "";
             string abAd  = "";
             string abPi  = "";
-            string abMbli = "";
-            string idm   = "";
             string pmm   = "";
             bool procAtr = false;
             // The poll's own context, released at its end; the tick releases the one in the field.
