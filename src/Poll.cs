@@ -306,9 +306,9 @@ namespace Poll
             string uid   = "";
             string ats   = "";
             string type  = "";
-            string abUid = "";
             string abAd  = "";
             string abPi  = "";
+            string abMbli = "";
             string pmm   = "";
             bool procAtr = false;
             // The poll's own context, released at its end; the tick releases the one in the field.
@@ -503,9 +503,9 @@ namespace Poll
                                 // At three characters per byte, offset 12 with length 11 covers
                                 // ATR bytes 4 to 7, offset 24 with length 8 covers bytes 8 to 10,
                                 // and offset 33 with length 2 is byte 11.
-                                abUid = atr.Substring(12, 11);
-                                abAd = atr.Substring(24, 8);
-                                abPi = atr.Substring(33, 2);
+                                abAd = atr.Substring(12, 11);
+                                abPi = atr.Substring(24, 8);
+                                abMbli = atr.Substring(33, 2);
                             }
                         }
                         else
@@ -678,26 +678,27 @@ namespace Poll
 
                                 //Check uid, type b ats
                                 uid     = "";
-                                abUid   = "";
                                 abAd    = "";
                                 abPi    = "";
+                                abMbli  = "";
 
-                                // Fixed layout: bytes 7 to 10 go to the UID, 11 to 14 to abUid, 15
-                                // to 17 to the application data, and byte 18 to the protocol info.
+                                // Fixed layout: bytes 7 to 10 go to the UID, 11 to 14 to the
+                                // application data, 15 to 17 to the protocol info, and byte 18 to
+                                // the MBLI.
                                 for (int i = 0; i < 4; i++)
                                 {
                                     uid += String.Format("{0:X2}", arrRet[7 + i]) + " ";
                                 }
                                 for (int i = 0; i < 4; i++)
                                 {
-                                    abUid += String.Format("{0:X2}", arrRet[11 + i]) + " ";
+                                    abAd += String.Format("{0:X2}", arrRet[11 + i]) + " ";
                                 }
                                 for (int i = 0; i < 3; i++)
                                 {
-                                    abAd += String.Format("{0:X2}", arrRet[15 + i]) + " ";
+                                    abPi += String.Format("{0:X2}", arrRet[15 + i]) + " ";
                                 }
 
-                                abPi = String.Format("{0:X2}", arrRet[18]);
+                                abMbli = String.Format("{0:X2}", arrRet[18]);
                                 break;
 
                             case 0x04:
@@ -734,9 +735,9 @@ namespace Poll
                             break;
 
                         case "ISO14443-4B":
-                            p2 = abUid;
-                            p3 = abAd;
-                            p4 = abPi;
+                            p2 = abAd;
+                            p3 = abPi;
+                            p4 = abMbli;
                             break;
 
                         case "FELICA":
