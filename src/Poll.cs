@@ -290,8 +290,8 @@ namespace Poll
         /// </summary>
         private void GetInformation()
         {
-            string FwVer    = "FF00010000";
-            string ReaderSn = "FF00020000";
+            string FwVerCmd    = "FF00010000";
+            string ReaderSnCmd = "FF00020000";
             string PiccUidCmd  = "FFCA000000";
             string PiccAtsCmd  = "FFCA010000";
             string TransparentCmd = "FFAB00000500FFFF0003";
@@ -341,7 +341,7 @@ namespace Poll
 
                         ret = "";
                         cmd = "**";
-                        retcode = ModWinsCard.SendCheck(hCard, AProtocol, FwVer, cmd, ref ret, true, false);
+                        retcode = ModWinsCard.SendCheck(hCard, AProtocol, FwVerCmd, cmd, ref ret, true, false);
                         if (retcode != ModWinsCard.SCARD_S_SUCCESS)
                         {
                             break;
@@ -376,7 +376,7 @@ namespace Poll
 
                         ret = "";
                         cmd = "**";
-                        retcode = ModWinsCard.SendCheck(hCard, AProtocol, ReaderSn, cmd, ref ret, true, false);
+                        retcode = ModWinsCard.SendCheck(hCard, AProtocol, ReaderSnCmd, cmd, ref ret, true, false);
                         if (retcode != ModWinsCard.SCARD_S_SUCCESS)
                         {
                             break;
@@ -599,12 +599,12 @@ namespace Poll
 
                         // The second byte of the previous reply (hex characters 2 and 3) is
                         // appended as the final byte of DirectTagCmd to fetch the tag data.
-                        var nXX = DirectTagCmd + ret.Substring(2, 2);
+                        var tagDataCmd = DirectTagCmd + ret.Substring(2, 2);
 
                         // Get Type DirectTagCmd
                         ret = "";
                         cmd = "**";
-                        retcode = ModWinsCard.SendCheck(hCard, AProtocol, nXX, cmd, ref ret, false, false);
+                        retcode = ModWinsCard.SendCheck(hCard, AProtocol, tagDataCmd, cmd, ref ret, false, false);
                         if (retcode != ModWinsCard.SCARD_S_SUCCESS)
                         {
                             break;
