@@ -87,7 +87,7 @@ namespace Poll
                 return 1;
             }
 
-            byte[] readerList = new byte[(int)readerListLen];
+            byte[] readerList = new byte[readerListLen];
             retcode = ModWinsCard.SCardListReaders(hContext, msNull, readerList, ref readerListLen);
             if (retcode != ModWinsCard.SCARD_S_SUCCESS)
             {
@@ -662,7 +662,7 @@ namespace Poll
                                 // With a UID length of 4, the UID is bytes 10 to 13, the ATS count
                                 // is read from byte 14, and the ATS bytes are copied starting at
                                 // byte 14.
-                                var ubLen = (int)arrRet[9];
+                                var ubLen = arrRet[9];
                                 for (int i = 0; i < ubLen; i++)
                                 {
                                     uid += String.Format("{0:X2}", arrRet[10 + i]) + " ";
