@@ -797,7 +797,7 @@ namespace Poll
         private System.Threading.Thread PollLoopThread;
 
         delegate void PrintOutDelegate(string Msg);
-        delegate void SetProfressBarDelegate(int prec);
+        delegate void SetProgressBarDelegate(int prec);
         delegate void SetTextCallback(string text);
         delegate void SetValueCallback(int value);
         delegate void SetEnableCallback(bool enable);
